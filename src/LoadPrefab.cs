@@ -1,0 +1,48 @@
+using UnityEngine;
+
+
+public class LoadPrefab
+{
+    public LoadPrefab() { }
+    /// <summary>
+    /// 根据Resource下的路径加载Prefab
+    /// </summary>
+    /// <returns></returns>
+    public static GameObject LoadPrefabFromResources(string Path)
+    {
+        GameObject obj = Resources.Load<GameObject>(Path);
+        return obj;
+    }
+    /// <summary>
+    /// If nothing loads from path, the Level1001 prefab is used. That fallback must exist, or
+    /// Instantiate gets null.
+    /// </summary>
+    public static GameObject InstantiateDump(string path, GameObject parent)
+    {
+        GameObject prefab = LoadPrefab.LoadPrefabFromResources(path);
+        if (prefab == null)//路径下没有预制体时
+        {
+            path = "Prefab/LevelScene/Level" + 1001;
+            prefab = LoadPrefab.LoadPrefabFromResources(path);
+        }
+        GameObject game = GameObject.Instantiate(prefab, parent.transform) as GameObject;
+        return game;
+    }
+    
+    public static GameObject InstantiateDump(string path, GameObject parent,Vector3 position)
+    {
+        GameObject prefab = LoadPrefab.LoadPrefabFromResources(path);
+        if (prefab == null)//路径下没有预制体时
+        {
+            path = "Prefab/LevelScene/Level" + 1001;
+            prefab = LoadPrefab.LoadPrefabFromResources(path);
+        }
+        // Same fallback as above, but placed at a world position with identity rotation under
+        // parent.
+        GameObject game = GameObject.Instantiate(prefab, position, Quaternion.Euler(Vector3.zero), parent.transform) as GameObject;
+        return game;
+    }
+
+
+
+}
