@@ -245,11 +245,14 @@ public class IapManager : MonoBehaviour
     public static void InAppPurchase(string sku)
     {
         restoreAction = false;
+        curSkuId = sku;
+        WJUtils.CallAction_Void((int)IapCallbackAction.PurchaseFinished, sku);
     }
 
     public static void InAppRestore()
     {
         restoreAction = true;
+        WJUtils.CallAction_Void((int)IapCallbackAction.RestoreFinished, string.Empty);
     }
 
     public static void OnReceiptValidataionResult(bool result, string param)
