@@ -95,7 +95,7 @@ public class NewHelp : MonoBehaviour
     public static NewHelp instace;
     /// <summary>
     /// Where LevelData1001's wanderer (enemy 1) stands at its first turn, at the corridor's end.
-    /// PLACEHOLDER: to be replaced with the final value from the level data's author.
+    /// (0, 0, 5.8) is where it stops and turns in the stand-in with the current LevelData1001.
     /// </summary>
     public static Vector3 secondPos = new Vector3(0, 0, 5.8f);
 
