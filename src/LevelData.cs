@@ -272,6 +272,7 @@ public class LevelData : MonoBehaviour
             //克隆对象
 
             GameObject pathPrefab = LoadPrefab.InstantiateDump(pathPrefabPath, Pathes);
+            pathPrefab.GetComponent<EachPath>().number = tempSavedata.eachPathDatas[i].number;
 
 
             int childCount2 = tempSavedata.eachPathDatas[i].ChildsPositionstr.Count;

@@ -76,11 +76,20 @@ namespace DG.Tweening
                 }
                 t.elapsed += dt;
                 float k = t.duration <= 0 ? 1 : Math.Min(1, t.elapsed / t.duration);
-                t.apply(k);
-                if (k >= 1)
+                try
                 {
+                    t.apply(k);
+                    if (k >= 1)
+                    {
+                        t.killed = true;
+                        t.onComplete?.Invoke();
+                    }
+                }
+                catch (Exception e)
+                {
+                    // As DOTween's safe mode does: a tween whose target is gone is killed, with a warning.
                     t.killed = true;
-                    t.onComplete?.Invoke();
+                    Debug.LogWarning("DOTween: tween killed: " + e.Message);
                 }
             }
             tweens.RemoveAll(t => t.killed);
