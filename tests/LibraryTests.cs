@@ -52,7 +52,7 @@ public class LibraryTests
         foreach (GameObject level in new[] { LoadPrefab.InstantiateDump("Prefab/None", parent), LoadPrefab.InstantiateDump("Prefab/None", parent, Vector3.zero) })
         {
             Assert.Equal("Level1001", level.name);
-            Assert.NotNull(level.transform.Find("Ground"));
+            Assert.NotNull(WJUtils.FindGameObjectByNameInAllChildren(level, "Ground"));
             Assert.Same(parent.transform, level.transform.parent);
         }
     }

@@ -62,7 +62,7 @@ public static class WJUtils
         nextPurchaseAnswer = null;
         GameObject store = GameObject.Find("__IAP_MANAGER__");
         if (store != null)
-            store.SendMessage("Iap_Native_Callback", action + "##@##" + result + "##" + param);
+            store.SendMessage("Iap_Native_Callback", action + "##@##" + result + "##@##" + param);
     }
 
     public static bool IsAdsVisible() => bannerVisible;

@@ -25,7 +25,6 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Color color = Color.white;
-        public Sprite sprite;
     }
 
     public class Text : Behaviour

@@ -45,13 +45,10 @@ namespace UnityEngine
         internal bool m_Awoken, m_Started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => World.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => World.StopCoroutines(this);
 
         /// <summary>Calls the named method (private ones too) after time seconds, then every repeatRate seconds.</summary>
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             World.invokes.Add(new World.Invoker { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
-
-        public void CancelInvoke() => World.invokes.RemoveAll(i => i.owner == this);
     }
 
     public sealed class Coroutine

@@ -25,16 +25,11 @@ namespace UnityEngine
         public override string ToString() => name;
 
         /// <summary>A copy of a prefab (laid out again from its layout file) or of a scene object.</summary>
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             GameObject copy = World.Copy(AsGameObject(original), parent, null, null);
             return Pick(copy, original);
         }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Instantiate(original, position, rotation, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
@@ -53,7 +48,6 @@ namespace UnityEngine
             original is Component c ? (T)(Object)copy.GetComponent(c.GetType()) : (T)(Object)copy;
 
         public static void Destroy(Object obj) { World.QueueDestroy(obj); }
-        public static void Destroy(Object obj, float t) { World.QueueDestroy(obj); }
         public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)

@@ -28,12 +28,8 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out string v) ? int.Parse(v) : defaultValue;
         public static void SetInt(string key, int value) => Values[key] = value.ToString();
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
-        public static void SetString(string key, string value) => Values[key] = value;
-        public static void DeleteAll() => Values.Clear();
 
         public static void Save()
         {

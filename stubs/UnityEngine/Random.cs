@@ -12,7 +12,5 @@ namespace UnityEngine
 
         /// <summary>A float in [min, max], both ends included.</summary>
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-
-        public static float value => (float)rng.NextDouble();
     }
 }

@@ -96,22 +96,9 @@ namespace UnityEngine
             if (d != Vector3.zero)
                 rotation = Quaternion.LookRotation(d, Vector3.up);
         }
-
-        public Transform Find(string n)
-        {
-            foreach (Transform c in m_Children)
-                if (c.name == n)
-                    return c;
-            return null;
-        }
     }
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchoredPosition
-        {
-            get => localPosition;
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
     }
 }
