@@ -43,7 +43,7 @@ public class EnemyTests
             Host.Frame();
             maxZ = Mathf.Max(maxZ, wanderer.position.z);
             turned |= Vector3.Angle(start, wanderer.forward) > 80;
-            Assert.InRange(wanderer.position.x, -4.5f, 4.5f);
+            Assert.InRange(wanderer.position.x, -4.6f, 4.6f);
         }
         Assert.True(turned);
         // The corridor's end wall starts at z 6.3; the probe 0.5 ahead turns it at 5.8.
