@@ -204,12 +204,13 @@ namespace UnityEngine
                 return;
             if (obj is GameObject g)
             {
+                bool wasActive = g.activeInHierarchy;
                 Transform t = g.transform;
                 if (t.m_Parent != null)
                     t.m_Parent.m_Children.Remove(t);
                 else
                     roots.Remove(g);
-                Kill(g, g.activeInHierarchy || (t.m_Parent == null && g.m_Active));
+                Kill(g, wasActive);
             }
             else if (obj is Component c && !(obj is Transform))
             {
