@@ -39,7 +39,6 @@ public class UIEnemy : MonoBehaviour {
         // The sibling index must match the enemy's sibling index, because it is used to index both
         // EnemiesTras and UIEnemiesTras.
         Index = transform.GetSiblingIndex();
-        oldPos2D = RectTransformUtility.WorldToScreenPoint(Camera.main, Root.instance.EnemiesTras[Index].position);
         oldRot = Root.instance.EnemiesTras[Index].localRotation;
         Root.instance.CallUIEnemyUpdate.Add(uiEnemyUpdate);
         AddChilds();

@@ -21,7 +21,6 @@ public class UIPlayer
 
     private void Init()
     {
-        oldPos2D = RectTransformUtility.WorldToScreenPoint(Camera.main, Root.instance.ccPlayerTransform.position);
         oldRot = Root.instance.ccPlayerTransform.localRotation;
         time = 0;
 
