@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Measures unscaled seconds since it was made or last reset, so it keeps counting while the game
-/// is paused (timeScale 0).
+/// Measures unscaled seconds since the start of the run or its last reset, so it keeps counting
+/// while the game is paused (timeScale 0).
 /// </summary>
 public class GameTimer
 {
@@ -11,7 +11,6 @@ public class GameTimer
     public GameTimer(string name)
     {
         // name only labels the timer.
-        ResetTime();
     }
 
     public void ResetTime()

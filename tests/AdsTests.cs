@@ -18,6 +18,8 @@ public class AdsTests
         Assert.True(Tracked("adsType=interstitial action=3 type=2 reason=NetworkNotReachable"));
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Host.Run(31);
+        // The cooldown timer is made at the run's first request; 31 s into the run it has run out.
+        AdsManager.Time_Last_InsertAds = new GameTimer(string.Empty);
         WJUtils.interstitialLoaded = false;
         Assert.False(AdsManager.ShowInterstitialAds(AdsManager.EInserType.LevelLose, () => closed++));
         Assert.True(Tracked("adsType=interstitial action=3 type=2 reason=NotReady"));
