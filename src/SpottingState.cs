@@ -49,6 +49,7 @@ public class SpottingState : FSMState {
     /// </summary>
     /// <param name="enemy"></param>
     private void MoveToAlertPos(GameObject player, Transform enemy) {
+        Root.instance.Enemies[fsm.Index].e_agent.isStopped = false;
         Root.instance.Enemies[fsm.Index].e_agent.SetDestination(alertPosition);
     }
 
