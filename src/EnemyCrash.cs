@@ -38,19 +38,18 @@ public class EnemyCrash : MonoBehaviour {
     private void DirectionIsEnemy(Vector3 drection, Transform other) {
         //方向向量前方  
         var angleV3 = Vector3.Angle(-drection, transform.forward);
-        // The bounds are strict, so an exact 0° angle never sets a flag. These flags are only ever
-        // set to true here and are never cleared in this class.
-        if (angleV3 > 0 && angleV3 < 45)
+        // These flags are only ever set to true here and are never cleared in this class.
+        if (angleV3 < 45)
             ColliderIsForward = true;
         var drection1 = transform.position - other.transform.position;
         //方向向量左方
         float angleV1 = Vector3.Angle(-drection, -transform.right);
-        if (angleV1 > 0 && angleV1 < 45)
+        if (angleV1 < 45)
             ColliderIsLeft = true;
         var drection2 = transform.position - other.transform.position;
         //方向向量右方
         float angleV2 = Vector3.Angle(-drection, transform.right);
-        if (angleV2 > 0 && angleV2 < 45)
+        if (angleV2 < 45)
             ColliderIsRight = true;
     }
 
