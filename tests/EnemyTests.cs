@@ -117,6 +117,9 @@ public class EnemyTests
         Host.Run(1);
         Assert.Equal(root.ccPlayerTransform.position, near.e_agent.destination);
         Assert.Equal(near.EnemyRunSpeed, near.e_agent.speed);
+        float away = Vector3.Distance(near.transform.position, root.ccPlayerTransform.position);
+        Host.Run(0.5f);
+        Assert.True(Vector3.Distance(near.transform.position, root.ccPlayerTransform.position) < away - 1);
 
         // Paused (the enemy stands), it gives up after 5 s of unscaled time all the same.
         Time.timeScale = 0;
@@ -126,7 +129,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void TwoWanderersMeetingArePushedApartAndPickNewDirections()
+    public void WanderersMeetingEnemiesArePushedBackAndPickNewDirections()
     {
         Root root = Play.Custom(-4, 4, new[] { ("enemy_pistol", "Wander", -2f, -8f, 90f, 1), ("enemy_pistol", "Wander", 2f, -8.3f, 270f, 1) }, OpenPath);
         Transform a = root.EnemiesTras[0], b = root.EnemiesTras[1];
@@ -137,5 +140,15 @@ public class EnemyTests
         Host.Run(2.5f);
         Assert.True(Vector3.Angle(Vector3.right, a.forward) > 80);
         Assert.True(Vector3.Angle(Vector3.left, b.forward) > 80);
+
+        // Head-on into an idle enemy: forward counts as taken, so after the push the wanderer turns
+        // and does not walk into it again (both enemies log the one meeting).
+        Random.InitState(11);
+        root = Play.Custom(-4, 4, new[] { ("enemy_pistol", "Wander", 4f, -4f, 180f, 1), ("enemy_pistol", "Idle", 4f, -7f, 0f, 1) }, OpenPath);
+        Debug.logs.Clear();
+        Assert.True(Play.Until(() => Play.Logged("敌人相见"), 3));
+        Host.Run(3);
+        Assert.Equal(2, Debug.logs.Count(l => l.Contains("敌人相见")));
+        Assert.True(Vector3.Angle(Vector3.back, root.EnemiesTras[0].forward) > 80);
     }
 }

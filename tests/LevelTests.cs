@@ -31,14 +31,20 @@ public class LevelTests
     {
         Root root = Play.Level(1);
         var target = new Vector3(0, 0, -10);
+        Transform arrow = root.ccjiantouTransform;
+        Assert.False(arrow.gameObject.activeInHierarchy);
 
         Host.Tap(target);
         Host.Frame();
         Assert.True(root.ccLineRender.activeSelf);
         Assert.True(root.ccLineRender_LineRenderer.positionCount > 1);
+        Assert.True(arrow.gameObject.activeInHierarchy);
+        Assert.True(Vector3.Distance(new Vector3(0, 0.1f, -10), arrow.position) < 0.01f);
+        Assert.Equal(Quaternion.Euler(90, 0, 0), arrow.rotation);
         Assert.True(root.ccPlayerAni_Animator.GetCurrentAnimatorStateInfo(0).IsName("PlayerRun"));
 
         Assert.True(Play.Until(() => !root.ccLineRender.activeSelf, 2));
+        Assert.False(arrow.gameObject.activeInHierarchy);
         Assert.True(Vector3.Distance(root.ccPlayerTransform.position, target) <= 1);
         Assert.True(root.ccPlayerAni_Animator.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
         Host.Run(0.5f);
@@ -98,16 +104,25 @@ public class LevelTests
     public void MarkersFollowTheirEnemiesOnTheCanvas()
     {
         Root root = Play.Level(1);
+        void Over(Vector3 world, float yaw, Transform marker)
+        {
+            Vector2 screen = Camera.main.WorldToScreenPoint(world);
+            Assert.Equal(screen.x - Screen.width / 2f, marker.localPosition.x, 2);
+            Assert.Equal(screen.y - Screen.height / 2f, marker.localPosition.y, 2);
+            Assert.Equal(Mathf.DeltaAngle(0, -yaw), Mathf.DeltaAngle(0, marker.localEulerAngles.z), 1);
+        }
+        // From the first frame: the idle enemy, which never moves, and the hero before he moves.
+        Over(root.EnemiesTras[2].position, root.EnemiesTras[2].eulerAngles.y, root.UIEnemiesTras[2]);
+        Over(root.ccPlayerTransform.position, root.ccPlayerTransform.eulerAngles.y, root.ccUIPlayerTransform);
+
         Host.Run(1);
-        Transform enemy = root.EnemiesTras[1], marker = root.UIEnemiesTras[1];
+        Transform enemy = root.EnemiesTras[1];
         // The markers move in Root's Update, before the agents walk that frame.
-        Vector2 screen = Camera.main.WorldToScreenPoint(enemy.position);
+        Vector3 at = enemy.position;
         float yaw = enemy.eulerAngles.y;
         Host.Frame();
 
-        Assert.Equal(screen.x - Screen.width / 2f, marker.localPosition.x, 2);
-        Assert.Equal(screen.y - Screen.height / 2f, marker.localPosition.y, 2);
-        Assert.Equal(Mathf.DeltaAngle(0, -yaw), Mathf.DeltaAngle(0, marker.localEulerAngles.z), 1);
+        Over(at, yaw, root.UIEnemiesTras[1]);
         Assert.Equal(Mathf.DeltaAngle(0, -root.ccPlayerTransform.eulerAngles.y), Mathf.DeltaAngle(0, root.ccUIPlayerTransform.localEulerAngles.z), 1);
     }
 }
