@@ -128,10 +128,10 @@ public class FSMSystem {
 
         StateID targetID = currentState.GetOutputState(_transition);
 
-        // On failure, currentState has already been replaced by the lookup state while
-        // currentStateID is unchanged, so the two can disagree after this point.
+        // On failure, the current state is put back, so it keeps matching currentStateID.
         if (targetID == StateID.NullStateID) {
             Debug.LogError("FSM错误: 状态" + currentStateID.ToString() + "没有目标状态对于" + _transition.ToString());
+            currentState = cur;
             return;
         }
 

@@ -40,7 +40,11 @@ public static class GizmosHelper
 
             {
                 Gizmos.DrawLine(current, next);
-                Gizmos.DrawLine(lastPositon, current);
+                if (i == 0)
+                {
+                    // The first segment opens the sector with an edge from the centre.
+                    Gizmos.DrawLine(lastPositon, current);
+                }
                 if (i == numSegments - 1)
                 {
                     // The last segment closes the sector with an edge from the centre.

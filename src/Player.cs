@@ -359,8 +359,11 @@ public class Player : PlayerProperties
                     clickPTransform = m_HitInfo.collider.transform.parent;
 
                     int index = clickPTransform.transform.GetSiblingIndex();
-                    Root.instance.UIEnemies[index].childs[2].gameObject.SetActive(true);
-                    Root.instance.UIEnemies[index].childs[2].gameObject.AddComponent<LockAni>();
+                    if (!Root.instance.UIEnemies[index].childs[2].gameObject.activeSelf)
+                    {
+                        Root.instance.UIEnemies[index].childs[2].gameObject.SetActive(true);
+                        Root.instance.UIEnemies[index].childs[2].gameObject.AddComponent<LockAni>();
+                    }
                 }
                 else
                 {
@@ -507,13 +510,14 @@ public class Player : PlayerProperties
 
 
         Vector3 targetPos = new Vector3(path[PosCornerIndex].x, 0, path[PosCornerIndex].z);
-        float dis = Vector3.Distance(currentPos, path[PosCornerIndex]);
+        float dis = Vector3.Distance(currentPos, targetPos);
 
-        // A corner counts as reached within 0.5; the agent is then sent to the next corner. On
-        // reaching corner 1, both the start entry and the passed corner are removed from Newpath.
+        // A corner counts as reached within 0.5; the agent is then sent to the next corner. Each
+        // corner reached removes one entry from Newpath, the last corner's here, since the return
+        // below comes before the removal at the end.
         if (dis <= 0.5f)
         {
-            if (PosCornerIndex == 1)
+            if (PosCornerIndex == path.Count - 1)
             {
                 Newpath.RemoveAt(0);
             }

@@ -1184,6 +1184,7 @@ public class ResultLosePanel : MonoBehaviour {
     private void InitData()
     {
         time = 0f;
+        this.ChangeTime = 0f;
         this.allIntervalTime = 8;
         this.intervalTime = 3f;
         // The visible countdown starts at the same total as the time limit, eight. The label below

@@ -227,9 +227,7 @@ public class TipsPanel : MonoBehaviour
 
     private void Init()
     {
-        // Text is written through instance, not this, so with several panels the most recent one
-        // receives it.
-        instance.ccTipsText_Text.text = (TipsPanel.thistips);
+        this.ccTipsText_Text.text = (TipsPanel.thistips);
         t = 0;
     }
     private void Update()

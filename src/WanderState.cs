@@ -526,12 +526,16 @@ public class WanderState : FSMState
         SetAni("EnemyIdle");
         Debug.Log("旋转");
         float roteTime = EnemyTemplate.Tem(Root.saveData.enemiesNumber[Root.instance.Enemies[fsm.Index].originalIndex]).roteCostTime;
-        float angles = Vector3.Angle(enemy.forward, enemy.position + derection) * roteTime;
+        float angles = Vector3.Angle(enemy.forward, derection) * roteTime;
 
         // angles is the tween duration in seconds, never shorter than 2.
         if (angles <= 2f)
         {
             angles = 2f;
+        }
+        if (tweener != null)
+        {
+            tweener.Kill(false);
         }
         tweener = enemy.DOLookAt(enemy.position + derection, angles, AxisConstraint.None, null);
         tweener.onComplete = () =>

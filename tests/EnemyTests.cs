@@ -28,6 +28,12 @@ public class EnemyTests
         // Closed path 0..4 with point 4 on point 0: round and round.
         Assert.Equal(new[] { P(4.5f, -8), P(4.5f, -3), P(2, -3), P(2, -8), P(4.5f, -8), P(4.5f, -3) }, closed.Take(6));
         Assert.All(root.Enemies, e => Assert.Equal(StateID.PatrolState, e.fsm.CurrentStateID == StateID.IdleState ? StateID.PatrolState : e.fsm.CurrentStateID));
+
+        // A transition the state machine cannot take leaves the current state in charge.
+        FSMSystem fsm = root.Enemies[0].fsm;
+        fsm.states[(int)Transition.Chase - 1].DeleteTransition(Transition.Chase);
+        fsm.PerformTransition(Transition.Chase);
+        Assert.Equal(fsm.CurrentStateID, fsm.CurrentState.ID);
     }
 
     [Fact]
@@ -150,5 +156,14 @@ public class EnemyTests
         Host.Run(3);
         Assert.Equal(2, Debug.logs.Count(l => l.Contains("敌人相见")));
         Assert.True(Vector3.Angle(Vector3.back, root.EnemiesTras[0].forward) > 80);
+
+        // Bumped while turning away from the end wall: the new turn replaces the old one and is
+        // carried through, back down the room.
+        Random.InitState(1);
+        root = Play.Custom(-4, -10, new[] { ("enemy_pistol", "Wander", -3f, 5.9f, 0f, 1), ("enemy_pistol", "Wander", -1f, 5.5f, 270f, 1) }, OpenPath);
+        Transform turning = root.EnemiesTras[0];
+        Assert.True(Play.Until(() => Vector3.Angle(Vector3.back, turning.forward) < 1, 3.5f));
+        Host.Run(1);
+        Assert.True(Vector3.Angle(Vector3.back, turning.forward) < 1);
     }
 }
