@@ -1,4 +1,4 @@
-// J22: the data tables: exact lookups (Tem), whole-segment prefix lists (Lis), null for unknown keys.
+// The data tables: exact lookups (Tem), whole-segment prefix lists (Lis), null for unknown keys.
 using System.Linq;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J23: the level editor lays a level out from its data, and SaveData collects the scene back.
+// The level editor lays a level out from its data, and SaveData collects the scene back.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J6–J11: enemies patrol, wander, idle, see and shoot the hero, answer the alarm and bump.
+// Enemies patrol, wander, idle, see and shoot the hero, answer the alarm and bump.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J1–J5, J24: a level starts, the hero moves, locks and kills, and the level is passed.
+// A level starts, the hero moves, locks and kills, the markers follow, and the level is passed.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

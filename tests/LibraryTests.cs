@@ -1,4 +1,4 @@
-// J25 vision cone, J26 sprite atlas, J27 UI events, J28 prefab loading.
+// The vision cone, the sprite atlas, UI events and prefab loading.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J12, J13: the hero dies, the lose panel counts down, declines, goes home or revives him.
+// The hero dies, the lose panel counts down, declines, goes home or revives him.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J14: the first level's tutorial, from a fresh profile.
+// The first level's tutorial, from a fresh profile.
 using UnityEngine;
 using Xunit;
 
