@@ -92,7 +92,7 @@ public class NewHelp : MonoBehaviour
         }
     }
 
-    public static NewHelp instace;
+    public static NewHelp instance;
     /// <summary>
     /// Where LevelData1001's wanderer (enemy 1) stands at its first turn, at the corridor's end.
     /// (0, 0, 5.8) is where it stops and turns in the stand-in with the current LevelData1001.
@@ -112,15 +112,15 @@ public class NewHelp : MonoBehaviour
 
     public static void SetleftMaskImageColor(float alpha)
     {
-        Color color = instace.ccleftMaskImage_Image.color;
+        Color color = instance.ccleftMaskImage_Image.color;
         color.a = alpha;
-        instace.ccleftMaskImage_Image.color = color;
+        instance.ccleftMaskImage_Image.color = color;
     }
 
     // Awake runs inside AddComponent, so the hint is up at once, while the level's enemies are in place.
     void Awake()
     {
-        instace = this;
+        instance = this;
         // The level starts with all its enemies, so an unfinished tutorial starts again from stage 0.
         if (UserData.GetIsNewHelp() != 0)
         {

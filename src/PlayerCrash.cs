@@ -74,7 +74,7 @@ public class PlayerCrash : MonoBehaviour
         {
             UserData.IsNewHelp.SetValue(4, true);
             Root.instance.player.m_Agent.isStopped = true;
-            Destroy(NewHelp.instace.gameObject);
+            Destroy(NewHelp.instance.gameObject);
         }
         if (UserData.GetIsNewHelp() == 0)
         {

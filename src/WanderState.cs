@@ -515,10 +515,10 @@ public class WanderState : FSMState
             Vector2 UIPosition;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(Root.instance.ccCanvasTransform as RectTransform, uiVec2, Root.instance.ccUICamera_Camera, out UIPosition);
 
-            NewHelp.instace.ccCanClickImageTransform.localPosition = new Vector3(UIPosition.x, UIPosition.y, 0);
-            NewHelp.instace.ccfingerTransform.localPosition = new Vector3(UIPosition.x, UIPosition.y, 0);
-            NewHelp.instace.ccfinger.SetActive(true);
-            NewHelp.instace.ccCanClickImage.SetActive(true);
+            NewHelp.instance.ccCanClickImageTransform.localPosition = new Vector3(UIPosition.x, UIPosition.y, 0);
+            NewHelp.instance.ccfingerTransform.localPosition = new Vector3(UIPosition.x, UIPosition.y, 0);
+            NewHelp.instance.ccfinger.SetActive(true);
+            NewHelp.instance.ccCanClickImage.SetActive(true);
             NewHelp.SetleftMaskImageColor(0.5f);
         }
         // IsRoting blocks Move and further re-picks until the tween completes.

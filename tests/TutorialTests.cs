@@ -8,7 +8,7 @@ public class TutorialTests
     public void TutorialLeadsTheHeroThroughBothKills()
     {
         Root root = Play.Level(0, 0);
-        NewHelp help = NewHelp.instace;
+        NewHelp help = NewHelp.instance;
         Vector2 first = RectTransformUtility.WorldToScreenPoint(Camera.main, root.EnemiesTras[0].position);
         Assert.Equal(first.x - Screen.width / 2f, help.ccfingerTransform.localPosition.x, 2);
         Assert.Equal(first.y - Screen.height / 2f, help.ccfingerTransform.localPosition.y, 2);
@@ -32,7 +32,7 @@ public class TutorialTests
         Assert.Equal(3, UserData.GetIsNewHelp());
         Assert.True(Play.Until(() => UserData.GetIsNewHelp() == 4, 4));
         Host.Frame();
-        Assert.False(NewHelp.instace);
+        Assert.False(NewHelp.instance);
         Assert.Equal(5, root.player.bloodVolume);
         Assert.True(Play.Until(() => root.Enemies.Count == 0, 2));
         Assert.True(Root.IsPass);
