@@ -18,7 +18,7 @@ public abstract class FSMState {
     /// <summary>
     /// 是否在旋转攻击
     /// </summary>
-    public bool IsRoting = false;
+    public bool IsRotating = false;
 
     /// <summary>
     /// 被报警位置

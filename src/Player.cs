@@ -12,7 +12,7 @@ using System.Collections.Generic;
 [RequireComponent(typeof(NavMeshAgent))]
 public class Player : PlayerProperties
 {
-    bool IsRotting = false;
+    bool IsRotating = false;
     public PlayerState playerState;
     public NavMeshAgent m_Agent;
 
@@ -424,7 +424,7 @@ public class Player : PlayerProperties
             // Only while the hero has not moved since the last check and no turn is running. If
             // something is within 1 unit ahead it turns 90 degrees, or turns around when that side
             // is blocked as well.
-            if (!PosChanged() && !IsRotting)
+            if (!PosChanged() && !IsRotating)
             {
                 Vector3 playerPos = Root.instance.ccPlayerTransform.position;
 
@@ -476,17 +476,17 @@ public class Player : PlayerProperties
     }
 
     /// <summary>
-    /// IsRotting blocks Forward from starting another turn until this tween completes.
+    /// IsRotating blocks Forward from starting another turn until this tween completes.
     /// </summary>
     public void Rote(Vector3 drection, float duration)
     {
-        IsRotting = true;
+        IsRotating = true;
 
         Tweener tweener = Root.instance.ccPlayerTransform.DOLookAt(Root.instance.ccPlayerTransform.position + drection, duration);
 
         tweener.onComplete = delegate ()
         {
-            IsRotting = false;
+            IsRotating = false;
 
             tweener.Kill();
         };

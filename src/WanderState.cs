@@ -69,16 +69,16 @@ public class WanderState : FSMState
     //第1步
     private void DirectionHasObstacle(Transform enemy)
     {
-        // A collision response runs first. Returning while IsRoting keeps the enemy still until
+        // A collision response runs first. Returning while IsRotating keeps the enemy still until
         // the turn tween finishes.
         ColliderAct(enemy);
-        if (IsRoting)
+        if (IsRotating)
         {
             return;
         }
         //判断方向上是否有障碍物
         WeightChooseDirection(enemy);
-        if (IsRoting)
+        if (IsRotating)
         {
             return;
         }
@@ -425,7 +425,7 @@ public class WanderState : FSMState
             }
         }
 
-        if (!IsRoting)
+        if (!IsRotating)
         {
             speed = 1f;
 
@@ -521,8 +521,8 @@ public class WanderState : FSMState
             NewHelp.instance.ccCanClickImage.SetActive(true);
             NewHelp.SetleftMaskImageColor(0.5f);
         }
-        // IsRoting blocks Move and further re-picks until the tween completes.
-        IsRoting = true;
+        // IsRotating blocks Move and further re-picks until the tween completes.
+        IsRotating = true;
         SetAni("EnemyIdle");
         Debug.Log("旋转");
         float roteTime = EnemyTemplate.Tem(Root.saveData.enemiesNumber[Root.instance.Enemies[fsm.Index].originalIndex]).roteCostTime;
@@ -540,7 +540,7 @@ public class WanderState : FSMState
         tweener = enemy.DOLookAt(enemy.position + derection, angles, AxisConstraint.None, null);
         tweener.onComplete = () =>
         {
-            IsRoting = false;
+            IsRotating = false;
             tweener.Kill(false);
         };
 
@@ -549,8 +549,8 @@ public class WanderState : FSMState
 
     public override void DoBeforeLeaving()
     {
-        // Kill(false) does not run onComplete, so IsRoting is cleared here.
-        IsRoting = false;
+        // Kill(false) does not run onComplete, so IsRotating is cleared here.
+        IsRotating = false;
         // The agent stays stopped while the current state is IdleState.
         if (fsm.CurrentStateID != StateID.IdleState)
         {
