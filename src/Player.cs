@@ -685,7 +685,7 @@ public class Player : PlayerProperties
                 for (int j = 0; j < Blocks.Count; j++)
                 {
                     // A step of 0.05 samples about 20 points per corner.
-                    curve_path.AddRange(Bezeir.draw_bezier_curves(Blocks[j].ToArray(), Blocks[j].Count, 0.05f));
+                    curve_path.AddRange(Bezier.draw_bezier_curves(Blocks[j].ToArray(), Blocks[j].Count, 0.05f));
                     bezier_path = curve_path;
                 }
                 if (i == resultpath.Count - 2)
@@ -701,7 +701,7 @@ public class Player : PlayerProperties
             List<List<Vector3>> Blocks = API.GetBlockList<Vector3>(path, 20);
             for (int j = 0; j < Blocks.Count; j++)
             {
-                bezier_path.AddRange(Bezeir.draw_bezier_curves(Blocks[j].ToArray(), Blocks[j].Count, 0.1f));
+                bezier_path.AddRange(Bezier.draw_bezier_curves(Blocks[j].ToArray(), Blocks[j].Count, 0.1f));
 
             }
             bezier_path.Add(targetpos);
@@ -716,7 +716,7 @@ public class Player : PlayerProperties
 
 }
 
-public class Bezeir
+public class Bezier
 {
     ///<summary>
     ///绘制贝塞尔曲线：直接计算绘制式
