@@ -169,22 +169,21 @@ public class Player : PlayerProperties
 
 
             Vector3 currentPos = Root.instance.ccPlayerTransform.position;
-            Vector3 currentPos1 = new Vector3(currentPos.x, 0.2f, currentPos.z);
 
             // The first point follows the hero on the ground so the line always starts under it.
-            Newpath[0] = new Vector3(currentPos1.x, 0, currentPos1.z);
+            Newpath[0] = new Vector3(currentPos.x, 0, currentPos.z);
 
             //构造贝塞尔曲线
-            Vector3[] cornerss = Segment(Newpath);
+            Vector3[] curvePoints = Segment(Newpath);
 
             // The first curve sample is pinned back to the hero's position.
-            cornerss[0] = Newpath[0];
-            _lineRenderer.positionCount = cornerss.Length;
+            curvePoints[0] = Newpath[0];
+            _lineRenderer.positionCount = curvePoints.Length;
 
 
-            for (int i = 0; i < cornerss.Length; i++)
+            for (int i = 0; i < curvePoints.Length; i++)
             {
-                _lineRenderer.SetPosition(i, cornerss[i]);
+                _lineRenderer.SetPosition(i, curvePoints[i]);
             }
 
             //指针指向
@@ -240,8 +239,7 @@ public class Player : PlayerProperties
         // Skips the trigger when the state with that name is already playing, so per-frame calls
         // do not queue triggers; the state and trigger names must match.
         AnimatorStateInfo info = Root.instance.ccPlayerAni_Animator.GetCurrentAnimatorStateInfo(0);//第一和第二个动画
-        bool bo = info.IsName(trigger);
-        if (bo)
+        if (info.IsName(trigger))
         {
             return;
         }
@@ -609,8 +607,6 @@ public class Player : PlayerProperties
         List<Vector3> curve_path = new List<Vector3>();
         List<Vector3> resultpath = new List<Vector3>();
 
-        Vector3 currentPos = Root.instance.ccPlayerTransform.position;
-        Vector3 currentPos1 = new Vector3(currentPos.x, 0.2f, currentPos.z);
         //移除最近距离的下标（<=0.2f）
 
         for (int i = 1; i < path.Count; i++)
@@ -763,9 +759,9 @@ public class Bezier
             }
             // Bernstein term C(m,i)(1-t)^(m-i)t^i; with three points at t = 0.5 the weights are
             // 0.25, 0.5 and 0.25.
-            px += (float)k * points[i].x * Mathf.Pow(1f - t, (float)(m - i)) * Mathf.Pow(t, (float)i);
-            py += (float)k * points[i].y * Mathf.Pow(1f - t, (float)(m - i)) * Mathf.Pow(t, (float)i);
-            pz += (float)k * points[i].z * Mathf.Pow(1f - t, (float)(m - i)) * Mathf.Pow(t, (float)i);
+            px += k * points[i].x * Mathf.Pow(1f - t, m - i) * Mathf.Pow(t, i);
+            py += k * points[i].y * Mathf.Pow(1f - t, m - i) * Mathf.Pow(t, i);
+            pz += k * points[i].z * Mathf.Pow(1f - t, m - i) * Mathf.Pow(t, i);
         }
         p.x = px;
         p.y = py;
