@@ -29,35 +29,33 @@ public class EnemyCrash : MonoBehaviour {
         if (other.tag == "Enemy") {
             Debug.Log("敌人相见");
             index = transform.GetSiblingIndex();
-            var drection = transform.position - other.transform.position;
-            DirectionIsEnemy(drection, other.transform);
-            Retreat(drection, index);
+            var direction = transform.position - other.transform.position;
+            DirectionIsEnemy(direction, other.transform);
+            Retreat(direction, index);
         }
     }
 
-    private void DirectionIsEnemy(Vector3 drection, Transform other) {
+    private void DirectionIsEnemy(Vector3 direction, Transform other) {
         //方向向量前方  
-        var angleV3 = Vector3.Angle(-drection, transform.forward);
+        var angleV3 = Vector3.Angle(-direction, transform.forward);
         // These flags are only ever set to true here and are never cleared in this class.
         if (angleV3 < 45)
             ColliderIsForward = true;
-        var drection1 = transform.position - other.transform.position;
         //方向向量左方
-        float angleV1 = Vector3.Angle(-drection, -transform.right);
+        float angleV1 = Vector3.Angle(-direction, -transform.right);
         if (angleV1 < 45)
             ColliderIsLeft = true;
-        var drection2 = transform.position - other.transform.position;
         //方向向量右方
-        float angleV2 = Vector3.Angle(-drection, transform.right);
+        float angleV2 = Vector3.Angle(-direction, transform.right);
         if (angleV2 < 45)
             ColliderIsRight = true;
     }
 
-    private void Retreat(Vector3 drection, int index) {
+    private void Retreat(Vector3 direction, int index) {
         // The enemy only backs off while in WanderState. In any other state the collision only
         // updates the direction flags.
         if (Root.instance.Enemies[index].fsm.CurrentStateID == StateID.WanderState) {//自由移动才撤退
-            Vector3 target = transform.position + drection;
+            Vector3 target = transform.position + direction;
             // This tweens the enemy one full separation distance further away over 0.1 s.
             var tween = transform.DOMove(target, 0.1f);
             tween.onComplete = delegate {//防止卡死

@@ -476,11 +476,11 @@ public class Player : PlayerProperties
     /// <summary>
     /// IsRotating blocks Forward from starting another turn until this tween completes.
     /// </summary>
-    public void Rote(Vector3 drection, float duration)
+    public void Rote(Vector3 direction, float duration)
     {
         IsRotating = true;
 
-        Tweener tweener = Root.instance.ccPlayerTransform.DOLookAt(Root.instance.ccPlayerTransform.position + drection, duration);
+        Tweener tweener = Root.instance.ccPlayerTransform.DOLookAt(Root.instance.ccPlayerTransform.position + direction, duration);
 
         tweener.onComplete = delegate ()
         {

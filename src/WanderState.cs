@@ -23,7 +23,7 @@ public class WanderState : FSMState
     /// <summary>
     /// 方向
     /// </summary>
-    private Vector3 derection = Vector3.forward;
+    private Vector3 direction = Vector3.forward;
 
     /// <summary>
     /// 速度
@@ -233,64 +233,64 @@ public class WanderState : FSMState
         switch (BaseNum.ToString())
         {
             case "0":
-                derection = Quaternion.AngleAxis(180f, Vector3.up) * currentDir;
+                direction = Quaternion.AngleAxis(180f, Vector3.up) * currentDir;
                 break;
             case "1":
                 // randomNum is 0–100 inclusive, so below 50 is 50 of 101 values.
                 if (randomNum < 50)
                 {
-                    derection = Quaternion.AngleAxis(180f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(180f, Vector3.up) * currentDir;
                 }
                 else if (directionWeightDic[left] == 0)
                 {
-                    derection = Quaternion.AngleAxis(90f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(90f, Vector3.up) * currentDir;
                 }
                 else
                 {
-                    derection = Quaternion.AngleAxis(270f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(270f, Vector3.up) * currentDir;
                 }
                 break;
             case "2":
                 if (randomNum < 50f)
                 {
-                    derection = Quaternion.AngleAxis(90f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(90f, Vector3.up) * currentDir;
                 }
                 else
                 {
-                    derection = Quaternion.AngleAxis(270f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(270f, Vector3.up) * currentDir;
                 }
                 break;
             case "4":
                 // 75 of 101 values keep going straight.
                 if (randomNum < 75f)
                 {
-                    derection = currentDir;
+                    direction = currentDir;
                 }
                 else if (directionWeightDic[left] == 0)
                 {
-                    derection = Quaternion.AngleAxis(90f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(90f, Vector3.up) * currentDir;
                 }
                 else
                 {
-                    derection = Quaternion.AngleAxis(270f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(270f, Vector3.up) * currentDir;
                 }
                 break;
             case "5":
                 // Of 101 values, 60 keep forward, 20 turn left and 21 turn right.
                 if (randomNum < 60f)
                 {
-                    derection = currentDir;
+                    direction = currentDir;
                 }
                 else if (randomNum >= 60f && randomNum < 80f)
                 {
-                    derection = Quaternion.AngleAxis(270f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(270f, Vector3.up) * currentDir;
                 }
                 else
                 {
-                    derection = Quaternion.AngleAxis(90f, Vector3.up) * currentDir;
+                    direction = Quaternion.AngleAxis(90f, Vector3.up) * currentDir;
                 }
                 break;
-            // A sum of 3 (forward only) leaves derection as last set.
+            // A sum of 3 (forward only) leaves direction as last set.
             default:
                 break;
         }
@@ -341,7 +341,7 @@ public class WanderState : FSMState
         List<Vector3> dirList = new List<Vector3>();
         dirList = FourDire();
         int i = Random.Range(0, dirList.Count);
-        derection = dirList[i];
+        direction = dirList[i];
 
         Rote(enemy);
     }
@@ -454,7 +454,7 @@ public class WanderState : FSMState
         base.DoBeforeEntering();
 
         // The target is the current facing, so Rote normally returns at once.
-        derection = API.CurrentAmendDire(Root.instance.EnemiesTras[fsm.Index]);
+        direction = API.CurrentAmendDire(Root.instance.EnemiesTras[fsm.Index]);
         Rote(Root.instance.EnemiesTras[fsm.Index]);
     }
 
@@ -472,25 +472,25 @@ public class WanderState : FSMState
     /// <summary>
     /// 概率前进
     /// </summary>
-    private void TurnToDerction(Transform enemy)
+    private void TurnToDirection(Transform enemy)
     {
         probabilityNum = Random.Range(0, 101);
 
         if (probabilityNum <= 70 && probabilityNum >= 0)
         {
-            derection = Vector3.forward;
+            direction = Vector3.forward;
         }
         else if (probabilityNum < 80 && probabilityNum > 70)
         {
-            derection = Vector3.back;
+            direction = Vector3.back;
         }
         else if (probabilityNum <= 90 && probabilityNum > 80)
         {
-            derection = Vector3.right;
+            direction = Vector3.right;
         }
         else if (probabilityNum <= 100 && probabilityNum > 90)
         {
-            derection = Vector3.left;
+            direction = Vector3.left;
         }
 
         Rote(enemy);
@@ -499,7 +499,7 @@ public class WanderState : FSMState
 
     private void Rote(Transform enemy)
     {
-        if (Vector3.Angle(API.CurrentAmendDire(enemy), derection) <= 0)
+        if (Vector3.Angle(API.CurrentAmendDire(enemy), direction) <= 0)
         {
             return;
         }
@@ -526,7 +526,7 @@ public class WanderState : FSMState
         SetAni("EnemyIdle");
         Debug.Log("旋转");
         float roteTime = EnemyTemplate.Tem(Root.saveData.enemiesNumber[Root.instance.Enemies[fsm.Index].originalIndex]).roteCostTime;
-        float angles = Vector3.Angle(enemy.forward, derection) * roteTime;
+        float angles = Vector3.Angle(enemy.forward, direction) * roteTime;
 
         // angles is the tween duration in seconds, never shorter than 2.
         if (angles <= 2f)
@@ -537,7 +537,7 @@ public class WanderState : FSMState
         {
             tweener.Kill(false);
         }
-        tweener = enemy.DOLookAt(enemy.position + derection, angles, AxisConstraint.None, null);
+        tweener = enemy.DOLookAt(enemy.position + direction, angles, AxisConstraint.None, null);
         tweener.onComplete = () =>
         {
             IsRotating = false;
@@ -561,7 +561,7 @@ public class WanderState : FSMState
             tweener.Kill(false);
         }
         probabilityNum = 0;
-        derection = Vector3.forward;
+        direction = Vector3.forward;
         speed = 0f;
         base.DoBeforeLeaving();
     }
