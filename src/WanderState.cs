@@ -103,8 +103,7 @@ public class WanderState : FSMState
 
     private int RandomNum()
     {
-        int i = UnityEngine.Random.Range(0, 101);
-        return i;
+        return UnityEngine.Random.Range(0, 101);
     }
 
     private void WeightChooseDirection(Transform enemy, bool Ismoving = true)
@@ -127,7 +126,7 @@ public class WanderState : FSMState
             }
         }
         // The position is snapped before it is stored and used as the ray origin.
-        NomalPosition();
+        AmendPosition();
         oldPos = Root.instance.EnemiesTras[fsm.Index].position;
         #endregion
         #region 射线相关
@@ -153,7 +152,7 @@ public class WanderState : FSMState
         DirectionWeightRote(enemy);
     }
 
-    private void NomalPosition()
+    private void AmendPosition()
     {
         Vector3 pos = Root.instance.EnemiesTras[fsm.Index].position;
         pos = API.AmendPosition(pos);
@@ -215,7 +214,7 @@ public class WanderState : FSMState
         //防止同时撞上
         if (Root.instance.Enemies[fsm.Index].IsCollider)
         {
-            if (ForWardIsEnemy())
+            if (ForwardIsEnemy())
             {
                 directionWeightDic[forward] = 0;
             }
@@ -298,7 +297,7 @@ public class WanderState : FSMState
         Rote(enemy);
     }
 
-    private bool ForWardIsEnemy()
+    private bool ForwardIsEnemy()
     {
         Transform t = Root.instance.EnemiesTras[fsm.Index];
         EnemyCrash enemyCrash = t.GetComponent<EnemyCrash>();
@@ -338,8 +337,7 @@ public class WanderState : FSMState
 
     private void ChooseDirection(Transform enemy)
     {
-        List<Vector3> dirList = new List<Vector3>();
-        dirList = FourDire();
+        List<Vector3> dirList = FourDire();
         int i = Random.Range(0, dirList.Count);
         direction = dirList[i];
 
