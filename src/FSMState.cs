@@ -240,7 +240,7 @@ public abstract class FSMState {
     public void TweenerHideStunded(Action HideCallBack) {
         var target = Root.instance.UIEnemies[fsm.Index].childs[childIndex];
         float time = 0.2f;
-        MyDotween.Facade(target, 0f, time, HideCallBack);
+        MyDotween.Fade(target, 0f, time, HideCallBack);
     }
 
     /// <summary>

@@ -36,16 +36,16 @@ public class LockAni : MonoBehaviour
         // Alpha starts at 0 before the first fade.
         color.a = 0;
         image.color = color;
-        MyDotween.Facade(transform, 1, timeIn, callBack, 0);
+        MyDotween.Fade(transform, 1, timeIn, callBack, 0);
     }
     private void callBack()
     {
         // callBack and Caback call each other, so the blink repeats until the object is hidden.
-        MyDotween.Facade(transform, 0, timeIn, Caback, 1);
+        MyDotween.Fade(transform, 0, timeIn, Caback, 1);
     }
     private void Caback()
     {
-        MyDotween.Facade(transform, 1, timeIn, callBack, 0);
+        MyDotween.Fade(transform, 1, timeIn, callBack, 0);
     }
     // Update is called once per frame
     void Update()

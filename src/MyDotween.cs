@@ -40,7 +40,7 @@ public static class MyDotween
     /// Tweens the alpha of the target's Image to alpha, from `from` when given, else from its
     /// current alpha.
     /// </summary>
-    public static void Facade(Transform target, float alpha, float duration, Action onComplete = null, float? from = null)
+    public static void Fade(Transform target, float alpha, float duration, Action onComplete = null, float? from = null)
     {
         Image image = target.GetComponent<Image>();
         float start = from.HasValue ? from.Value : image.color.a;

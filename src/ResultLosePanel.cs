@@ -1192,13 +1192,13 @@ public class ResultLosePanel : MonoBehaviour {
         this.countDownNum = this.allIntervalTime;
         this.playAni = false;
         // The decline button starts out unusable. Only CallBack turns it back on, after the fade
-        // in Facade has finished.
+        // in Fade has finished.
         this.ccLoseTanKYouButton_Button.enabled = false;
         // The level number fills the first placeholder of the localized "@1002" string.
         this.ccGameLevelText_Text.text = string.Format(Common.GetString("@1002"), Root.instance.GetLevelNumber().ToString());
         this.ccCountDownText_Text.text = "8";
         // Color is a struct, so the copy is changed and then written back. Setting alpha to 0
-        // hides the decline label until Facade fades it in.
+        // hides the decline label until Fade fades it in.
         Color loseTankYouButtonTextColor = this.ccLoseTanKYouButtonText_Text.color;
         loseTankYouButtonTextColor.a = 0f;
         this.ccLoseTanKYouButtonText_Text.color = loseTankYouButtonTextColor;
@@ -1254,7 +1254,7 @@ public class ResultLosePanel : MonoBehaviour {
     /// </summary>
     /// <param name="duration">显示时长</param>
     /// <param name="Act">渐渐完成时的回调</param>
-    private void Facade(float duration,System.Action Act = null)
+    private void Fade(float duration,System.Action Act = null)
     {
         // The starting color is captured once, so only alpha changes during the tween. The red,
         // green and blue values stay as they were when the fade began.
@@ -1262,17 +1262,15 @@ public class ResultLosePanel : MonoBehaviour {
         // This is set before the tween is built, so Update sees the fade as started on the very
         // next frame.
         this.playAni = true;
-        float a = 0;
         // The tween drives a plain float from 0 to 1 over the duration, and each step writes it
         // into the label's alpha. With a duration of 1, alpha is about 0.5 half a second in.
-        var facadeAnimation = DOTween.To(P => {
-            a = P;
-            this.ccLoseTanKYouButtonText_Text.color = new Color(color.r, color.g, color.b, a);
+        var fadeAnimation = DOTween.To(P => {
+            this.ccLoseTanKYouButtonText_Text.color = new Color(color.r, color.g, color.b, P);
         }, 0, 1, duration);
         // The optional callback runs after the tween is killed. When no callback is passed, the
         // fade just ends.
-        facadeAnimation.onComplete = () => {
-            facadeAnimation.Kill();
+        fadeAnimation.onComplete = () => {
+            fadeAnimation.Kill();
             Act?.Invoke();
         };
     }
@@ -1304,7 +1302,7 @@ public class ResultLosePanel : MonoBehaviour {
            
         }
 
-        // playAni is set to true as soon as Facade starts. This guard keeps the fade from being
+        // playAni is set to true as soon as Fade starts. This guard keeps the fade from being
         // started again on every frame after the three-second mark. InitData clears it for the
         // next showing.
         if (this.playAni)
@@ -1318,7 +1316,7 @@ public class ResultLosePanel : MonoBehaviour {
             
             // CallBack enables the decline button only when the tween completes, so the button
             // cannot be pressed while its label is still partly transparent.
-            this.Facade(1, this.CallBack);
+            this.Fade(1, this.CallBack);
             
         }
     }
