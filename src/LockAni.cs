@@ -36,16 +36,16 @@ public class LockAni : MonoBehaviour
         // Alpha starts at 0 before the first fade.
         color.a = 0;
         image.color = color;
-        MyDotween.Fade(transform, 1, timeIn, callBack, 0);
+        MyDotween.Fade(transform, 1, timeIn, FadeOut, 0);
     }
-    private void callBack()
+    private void FadeOut()
     {
-        // callBack and Caback call each other, so the blink repeats until the object is hidden.
-        MyDotween.Fade(transform, 0, timeIn, Caback, 1);
+        // FadeOut and FadeIn call each other, so the blink repeats until the object is hidden.
+        MyDotween.Fade(transform, 0, timeIn, FadeIn, 1);
     }
-    private void Caback()
+    private void FadeIn()
     {
-        MyDotween.Fade(transform, 1, timeIn, callBack, 0);
+        MyDotween.Fade(transform, 1, timeIn, FadeOut, 0);
     }
     // Update is called once per frame
     void Update()
