@@ -237,7 +237,7 @@ public abstract class FSMState {
     /// <summary>
     /// 显示一闪一闪
     /// </summary>
-    public void TweenerHideStunded(Action HideCallBack) {
+    public void TweenerHideStunned(Action HideCallBack) {
         var target = Root.instance.UIEnemies[fsm.Index].childs[childIndex];
         float time = 0.2f;
         MyDotween.Fade(target, 0f, time, HideCallBack);

@@ -40,7 +40,7 @@ public class SpottingState : FSMState {
             Root.instance.Enemies[fsm.Index].e_agent.speed = Root.instance.Enemies[fsm.Index].EnemyRunSpeed;
             SetAni("EnemyMove");
             // The run to alertPosition begins only after the icon fade completes, in HideCallBack.
-            TweenerHideStunded(HideCallBack);
+            TweenerHideStunned(HideCallBack);
         }
     }
 
@@ -90,7 +90,7 @@ public class SpottingState : FSMState {
     }
 
     /// <summary>
-    /// HideStunded完成回调
+    /// TweenerHideStunned完成回调
     /// </summary>
     private void HideCallBack() {
         MoveToAlertPos(Root.instance.ccPlayer, Root.instance.EnemiesTras[fsm.Index]);

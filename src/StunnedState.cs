@@ -24,15 +24,15 @@ public class StunnedState : FSMState {
     }
 
     public override void Reason(GameObject player, Transform npc) {
-        HideStuned(npc);
+        HideStunned(npc);
     }
 
-    private void HideStuned(Transform npc) {
+    private void HideStunned(Transform npc) {
         // once makes sure the fade-out, and therefore the Attack transition, fires only once per
         // entry.
         if (timer >= 0.5f && !once) {
             once = true;
-            TweenerHideStunded(HideCallBack);
+            TweenerHideStunned(HideCallBack);
         }
     }
 
