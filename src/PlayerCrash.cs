@@ -11,12 +11,12 @@ public class PlayerCrash : MonoBehaviour
     int Enemyindex;
     bool PlayAniOver;
     int dieIndex;
-    bool IsMoveing = false;
+    bool IsMoving = false;
     Vector3 oldpos;
     float num;
     private void OnEnable()
     {
-        IsMoveing = false;
+        IsMoving = false;
         oldpos = transform.position;
 
     }
@@ -24,7 +24,7 @@ public class PlayerCrash : MonoBehaviour
     {
 
         // A contact counts only if this object moved between its last two Update checks.
-        if (!IsMoveing)
+        if (!IsMoving)
         {
             return;
         }
@@ -131,22 +131,22 @@ public class PlayerCrash : MonoBehaviour
         {
             oldpos = transform.position;
 
-            if (IsMoveing)
+            if (IsMoving)
             {
                 return true;
             }
-            IsMoveing = true;
-            return IsMoveing;
+            IsMoving = true;
+            return IsMoving;
         }
         else
         {
-            if (IsMoveing)
+            if (IsMoving)
             {
-                IsMoveing = false;
+                IsMoving = false;
             }
         }
 
-        return IsMoveing;
+        return IsMoving;
     }
 
     #region 小怪死亡动画
@@ -190,7 +190,7 @@ public class PlayerCrash : MonoBehaviour
                 }
             }
             // Reads EnemiesTras[index] before RemoveEnemy removes it.
-            CreateDieSigh(Root.instance.EnemiesTras[index].position, Root.instance.EnemiesTras[index].localRotation.eulerAngles);
+            CreateDieSign(Root.instance.EnemiesTras[index].position, Root.instance.EnemiesTras[index].localRotation.eulerAngles);
             Root.instance.RemoveEnemy(index);
 
             Root.instance.ccGameEnemyText_Text.text = string.Format(Common.GetString("@1006"), Root.saveData.enemiesNumber.Count - Root.instance.EnemiesTras.Count, Root.saveData.enemiesNumber.Count);
@@ -203,18 +203,17 @@ public class PlayerCrash : MonoBehaviour
 
     #region 创建敌人死亡后产生的标志
 
-    private void CreateDieSigh(Vector3 Pos, Vector3 Rote)
+    private void CreateDieSign(Vector3 Pos, Vector3 Rote)
     {
         string path = "Prefab/Model/EnemyDied";
         GameObject model = LoadPrefab.InstantiateDump(path, Root.instance.ccDiedSign);
-        Vector3 Pise = Pos;
-        Pise.y = 0.1f;
+        Pos.y = 0.1f;
 
         // The enemy's yaw moves to Z and X 90 lays the sign flat; a yaw of 30 gives (90, 0, 30).
         Rote.x = 90;
         Rote.z = Rote.y;
         Rote.y = 0;
-        model.transform.position = Pise;
+        model.transform.position = Pos;
         model.transform.localRotation = Quaternion.Euler(Rote);
         Root.instance.EnemyDieSign.Add(model);
     }
@@ -224,7 +223,7 @@ public class PlayerCrash : MonoBehaviour
     void PassLevel()
     {
         // The level is passed once EnemiesTras is empty.
-        if (CheckEnemyies())
+        if (CheckEnemies())
         {
             Debug.Log(string.Format("<color=green>{0}</color>", "通关"));
 
@@ -249,7 +248,7 @@ public class PlayerCrash : MonoBehaviour
         Root.instance.PassLevel();
     }
 
-    bool CheckEnemyies()
+    bool CheckEnemies()
     {
         int Count = Root.instance.EnemiesTras.Count;
         if (Count <= 0)
