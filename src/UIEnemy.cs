@@ -43,7 +43,7 @@ public class UIEnemy : MonoBehaviour {
         Root.instance.CallUIEnemyUpdate.Add(uiEnemyUpdate);
         AddChilds();
         ChangeRot();
-        CahngePos();
+        ChangePos();
     }
    
     /// <summary>
@@ -76,14 +76,14 @@ public class UIEnemy : MonoBehaviour {
         }
         // The position is recomputed every frame, but it is only applied when the screen point has
         // moved.
-        CahngePos();
+        ChangePos();
     }
 
     /// <summary>
     /// 子孫物體不跟隨轉向
     /// </summary>
     private void ChildNotRote() {
-        float childCount = childs.Count;
+        int childCount = childs.Count;
         for(int i = 0; i < childCount; i++) {
             Vector3 EulerAngles = new Vector3(0, 0, 0);
             childs[i].rotation = Quaternion.Euler(EulerAngles);
@@ -105,7 +105,7 @@ public class UIEnemy : MonoBehaviour {
     /// <summary>
     /// 更改坐標
     /// </summary>
-    private void CahngePos() {
+    private void ChangePos() {
         Vector2 pos2D = RectTransformUtility.WorldToScreenPoint(Camera.main, Root.instance.EnemiesTras[Index].position);
         if(oldPos2D == pos2D) {
             return;
