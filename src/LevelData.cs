@@ -109,7 +109,7 @@ public class LevelData : MonoBehaviour
         GetPathNumber();
         GetEnemiesOrignalPosition();
         GetEnmiesOrignalRotation();
-        GetEackPash();
+        GetEachPath();
     }
 
 
@@ -167,7 +167,7 @@ public class LevelData : MonoBehaviour
     }
 
     //得到路径信息
-    void GetEackPash() {
+    void GetEachPath() {
         eachPathDatas = new List<EachPathData>();
 
         for (int i = Pathes.transform.childCount, t = 0; t < i; t++)
@@ -205,8 +205,8 @@ public class LevelData : MonoBehaviour
 
     void GetLevelData()
     {
-        string levelKing = string.Format("LevelData/LevelData{0}", levelNum);
-        tempSavedata = API.GetData(levelKing);
+        string levelPath = string.Format("LevelData/LevelData{0}", levelNum);
+        tempSavedata = API.GetData(levelPath);
 
         if(tempSavedata==null)return;
 
