@@ -26,7 +26,7 @@ public static class API
     /// <summary>
     /// "RRGGBB" to an opaque Color.
     /// </summary>
-    public static Color TransmitionHexadecimaLToColor(string hex)
+    public static Color HexadecimalToColor(string hex)
     {
         float r = Convert.ToInt32(hex.Substring(0, 2), 16) / 255f;
         float g = Convert.ToInt32(hex.Substring(2, 2), 16) / 255f;

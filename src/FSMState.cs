@@ -281,7 +281,7 @@ public abstract class FSMState {
     }
 
     public void ChangeViewColor(string viewColor) {
-        var color = API.TransmitionHexadecimaLToColor(viewColor);
+        var color = API.HexadecimalToColor(viewColor);
         var renderer = Root.instance.Enemies[fsm.Index].field;
         renderer.color = color;
     }

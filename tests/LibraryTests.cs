@@ -82,10 +82,10 @@ public class LibraryTests
         foreach (Enemy other in root.Enemies.Where(e => e != enemy))
             other.field.enabled = false;
         Transform t = enemy.transform;
-        Assert.Equal(API.TransmitionHexadecimaLToColor("BEC5DA"), Cone(root, t));
+        Assert.Equal(API.HexadecimalToColor("BEC5DA"), Cone(root, t));
 
         Root.AlarmBegin(t.position);
         Assert.Equal(StateID.SpottingState, enemy.fsm.CurrentStateID);
-        Assert.Equal(API.TransmitionHexadecimaLToColor("FF8732"), Cone(root, t));
+        Assert.Equal(API.HexadecimalToColor("FF8732"), Cone(root, t));
     }
 }
