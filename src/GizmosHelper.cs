@@ -13,7 +13,6 @@ public static class GizmosHelper
         float angleN = Mathf.Clamp(field, 0, 360);
         //构建区块数（每份18°，计数大于一的向上取整）   
         int numSegments = Mathf.CeilToInt(angleN / 18);
-        Vector3 lastPositon = new Vector3(position.x, position.y, position.z);
         // The heading is mirrored because x takes cos and z takes sin below.
         float angle1 = 360 - angle;
         float startAngle = angle1 - angleN / 2;
@@ -43,12 +42,12 @@ public static class GizmosHelper
                 if (i == 0)
                 {
                     // The first segment opens the sector with an edge from the centre.
-                    Gizmos.DrawLine(lastPositon, current);
+                    Gizmos.DrawLine(position, current);
                 }
                 if (i == numSegments - 1)
                 {
                     // The last segment closes the sector with an edge from the centre.
-                    Gizmos.DrawLine(lastPositon, next);
+                    Gizmos.DrawLine(position, next);
                 }
             }
         }
