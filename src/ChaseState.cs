@@ -20,7 +20,7 @@ public class ChaseState : FSMState {
         if (fsm.CurrentState != this)
             return;
         if (Vector3.Distance(Root.instance.EnemiesTras[fsm.Index].position, alertPosition) <= 1)
-            fsm.PerformTransition(fsm.DefultTransition);
+            fsm.PerformTransition(fsm.DefaultTransition);
     }
 
     public override void DoBeforeEntering() {

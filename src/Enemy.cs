@@ -89,9 +89,9 @@ public class Enemy : MonoBehaviour {
     /// <summary>
     /// 初始化
     /// </summary>
-    public void Init(Transition _defulttransition, StateID _stateID) {
+    public void Init(Transition _defaultTransition, StateID _stateID) {
         // The FSM must exist before Index is read, because the Index getter writes into fsm.
-        fsm = new FSMSystem(_defulttransition, _stateID);
+        fsm = new FSMSystem(_defaultTransition, _stateID);
         fsm.Index = Index;
         // This records the sibling index at init time. PatrolState reads it to pick this enemy's
         // saved path.

@@ -9,9 +9,9 @@ public class FSMSystem {
     /// <summary>
     /// 默认状态.
     /// </summary>
-    public Transition DefultTransition;
+    public Transition DefaultTransition;
 
-    public StateID DefultState;
+    public StateID DefaultState;
     /// <summary>
     /// 该生物所拥有的所有状态.
     /// </summary>
@@ -30,10 +30,10 @@ public class FSMSystem {
     /// <summary>
     /// 依次调用构造.
     /// </summary>
-    public FSMSystem(Transition _DefultTransition, StateID _DefultState) {
+    public FSMSystem(Transition _DefaultTransition, StateID _DefaultState) {
         states = new List<FSMState>();
-        DefultTransition = _DefultTransition;
-        DefultState = _DefultState;
+        DefaultTransition = _DefaultTransition;
+        DefaultState = _DefaultState;
     }
 
     /// <summary>

@@ -551,7 +551,7 @@ public class Player : PlayerProperties
                     Root.instance.ccLineRender.SetActive(false);
                 }
 
-                AllEnemyDefultState();
+                AllEnemyDefaultState();
                 // Gold is created only when Root.instance.IsPlayerAndEnemyDie returns false; the
                 // level-end tracking and enemy reset have already run either way.
                 if (Root.instance.IsPlayerAndEnemyDie())
@@ -564,12 +564,12 @@ public class Player : PlayerProperties
     }
 
     //所有敌人恢复成默认状态
-    private void AllEnemyDefultState()
+    private void AllEnemyDefaultState()
     {
         for (int i = 0; i < Root.instance.Enemies.Count; i++)
         {
             // Every enemy's state machine is sent its default transition.
-            Transition tran = Root.instance.Enemies[i].fsm.DefultTransition;
+            Transition tran = Root.instance.Enemies[i].fsm.DefaultTransition;
             Debug.Log(string.Format("<color=yellow>{0}</color>", "主角死亡敌人的状态转变为" + tran));
             Root.instance.Enemies[i].fsm.PerformTransition(tran);
         }

@@ -388,9 +388,9 @@ public class Root : PBase
         // Every enemy starts in IdleState; the others take their default once all markers exist.
         foreach (Enemy enemy in Enemies)
         {
-            if (enemy.fsm.DefultState != StateID.IdleState)
+            if (enemy.fsm.DefaultState != StateID.IdleState)
             {
-                enemy.fsm.PerformTransition(enemy.fsm.DefultTransition);
+                enemy.fsm.PerformTransition(enemy.fsm.DefaultTransition);
             }
         }
 
@@ -483,7 +483,7 @@ public class Root : PBase
         for (int i = 0; i < instance.Enemies.Count; i++)
         {
             Enemy enemy = instance.Enemies[i];
-            if (enemy.IsDie || enemy.fsm.CurrentStateID != enemy.fsm.DefultState)
+            if (enemy.IsDie || enemy.fsm.CurrentStateID != enemy.fsm.DefaultState)
             {
                 continue;
             }

@@ -98,11 +98,11 @@ public class SpottingState : FSMState {
     public override void Reason(GameObject player, Transform enemy) {
 
         if (clocktime >= 5)
-            fsm.PerformTransition(fsm.DefultTransition);
+            fsm.PerformTransition(fsm.DefaultTransition);
 
         // After the run begins, arriving within 1 unit of the last seen position returns to the
         // default state.
         if (!IsInit && Vector3.Distance(Root.instance.EnemiesTras[fsm.Index].position, alertPosition) <= 1)//已经看到了玩家,跑到
-            fsm.PerformTransition(fsm.DefultTransition);//回到指定状态
+            fsm.PerformTransition(fsm.DefaultTransition);//回到指定状态
     }
 }
