@@ -52,7 +52,7 @@ public class AttackState : FSMState {
         ScriptEnemy.enemyShootParticleSystem.Play();
         string number = Root.saveData.enemiesNumber[ScriptEnemy.originalIndex];
         Common.PlaySoundEffect(number == "enemy_ak" ? "Common:ak" : "Common:pistol");
-        Root.instance.player.Dammage(template.attackOnce);
+        Root.instance.player.Damage(template.attackOnce);
     }
 
     public override void DoBeforeEntering() {

@@ -578,9 +578,9 @@ public class Player : PlayerProperties
 
 
     // 主角受伤
-    public override void Dammage(float _blood, int _sideStep = 0, bool atmor = false)
+    public override void Damage(float _blood, int _sideStep = 0, bool atmor = false)
     {
-        base.Dammage(_blood, _sideStep, atmor);
+        base.Damage(_blood, _sideStep, atmor);
 
         //主角受伤变红色
         float greenblue = (bloodVolume / 5);

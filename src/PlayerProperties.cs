@@ -27,7 +27,7 @@ public abstract class PlayerProperties
     }
 
     //受到伤害
-    public virtual void Dammage(float _blood, int _sideStep = 0, bool atmor = false)
+    public virtual void Damage(float _blood, int _sideStep = 0, bool atmor = false)
     {
         // armor blocks all damage. Otherwise each hit subtracts _sideStep from sideStep, and
         // health only drops once sideStep is 0 or less.

@@ -9,7 +9,7 @@ public class LoseTests
         Root root = Play.Level(1);
         Host.Tap(new Vector3(1, 0, -12));
         Host.Run(0.5f);
-        root.player.Dammage(5);
+        root.player.Damage(5);
         Host.Frame();
         return root;
     }
@@ -20,7 +20,7 @@ public class LoseTests
         Root root = Play.Level(1);
         Root.AlarmBegin(root.EnemiesTras[2].position);
         Assert.Equal(StateID.SpottingState, root.Enemies[2].fsm.CurrentStateID);
-        root.player.Dammage(5);
+        root.player.Damage(5);
         Host.Frame();
 
         Assert.True(root.player.IsDied);
