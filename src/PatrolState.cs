@@ -61,11 +61,11 @@ public class PatrolState : FSMState {
             ScriptEnemy.e_agent.SetDestination(path[0]);
             Init = true;
         }
-        float DisTanceEnemyAndPathCorner = Vector3.Distance(enemy.position, path[pathCornerIndex]);
+        float DistanceEnemyAndPathCorner = Vector3.Distance(enemy.position, path[pathCornerIndex]);
             SetAni("EnemyMove");
 
         // A waypoint counts as reached within 1 unit.
-        if (DisTanceEnemyAndPathCorner <= 1) {//到达一个巡逻点
+        if (DistanceEnemyAndPathCorner <= 1) {//到达一个巡逻点
             PositiveSort();
             ScriptEnemy.e_agent.SetDestination(path[pathCornerIndex]);
         }
@@ -81,13 +81,13 @@ public class PatrolState : FSMState {
         // A route whose first and last points are the same is treated as a loop. Any other route
         // ping-pongs back and forth.
         if (path[0] == path[path.Length - 1]) {
-            NoNomalyCondition();
+            ClosedPathCondition();
             return;
         }
-        NormalyCondition();
+        OpenPathCondition();
     }
 
-    private void NormalyCondition() {
+    private void OpenPathCondition() {
         if (IsPositive) {
             pathCornerIndex++;
             if (pathCornerIndex > (path.Length - 1)) {
@@ -108,7 +108,7 @@ public class PatrolState : FSMState {
         }
     }
 
-    private void NoNomalyCondition() {
+    private void ClosedPathCondition() {
         pathCornerIndex++;
         // On a closed route, this wraps to index 0, which is the same place as the last point.
         if (pathCornerIndex >= path.Length) {
@@ -129,14 +129,14 @@ public class PatrolState : FSMState {
     public override void DoBeforeEntering() {
         base.DoBeforeEntering();
         ChangeViewColor("BEC5DA");
-        Root.instance.Enemies[fsm.Index].e_agent.speed = 1f;//还原走路速度
+        Root.instance.Enemies[fsm.Index].e_agent.speed = Root.instance.Enemies[fsm.Index].EnemySpeed;//还原走路速度
         // The agent is released only when the state recorded at the time of entering is not Idle.
         if (fsm.CurrentStateID != StateID.IdleState)
             Root.instance.Enemies[fsm.Index].e_agent.isStopped = false;
         if (Init) {
             // Returning to patrol resumes from the closest waypoint, not the one the enemy was
             // previously heading to.
-            MinDisTance(out pathCornerIndex);
+            MinDistance(out pathCornerIndex);
             Root.instance.Enemies[fsm.Index].e_agent.SetDestination(path[pathCornerIndex]);
             SetAni("EnemyMove");
         }
@@ -146,13 +146,13 @@ public class PatrolState : FSMState {
     /// 返回距离最近的巡逻点
     /// </summary>
     /// <returns></returns>
-    private void MinDisTance(out int index) {
+    private void MinDistance(out int index) {
         index = 0;
         for (int i = 0; i < path.Length; i++) {
             // Each point is compared with the best found so far, so ties keep the lower index.
             var lastdis = Vector3.Distance(Root.instance.EnemiesTras[fsm.Index].position, path[index]);
-            var currentFormpoint = Vector3.Distance(Root.instance.EnemiesTras[fsm.Index].position, path[i]);
-            if (currentFormpoint < lastdis) {
+            var currentDistance = Vector3.Distance(Root.instance.EnemiesTras[fsm.Index].position, path[i]);
+            if (currentDistance < lastdis) {
                 index = i;
             }
         }
