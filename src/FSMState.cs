@@ -162,13 +162,13 @@ public abstract class FSMState {
         // A dead enemy's agent is stopped here, but the vision check below still runs.
         if (Root.instance.Enemies[fsm.Index].IsDie)
             Root.instance.Enemies[fsm.Index].e_agent.isStopped = true;
-        Vector3 DisTancePlayerAndEnemy = player.transform.position - enemy.position;
-        float magnitudeDis = Vector3.Magnitude(DisTancePlayerAndEnemy);
+        Vector3 enemyToPlayer = player.transform.position - enemy.position;
+        float magnitudeDis = Vector3.Magnitude(enemyToPlayer);
         if (magnitudeDis <= Root.instance.sectorRadio) {
-            float AngleVecor = Vector3.Angle(DisTancePlayerAndEnemy, Root.instance.EnemiesTras[fsm.Index].forward);
+            float angleToPlayer = Vector3.Angle(enemyToPlayer, Root.instance.EnemiesTras[fsm.Index].forward);
             // sectorAngle is compared against the full angle from forward, so it acts as a
             // half-angle. For example, a value of 60 gives a 120° cone.
-            if (AngleVecor < Root.instance.sectorAngle) {
+            if (angleToPlayer < Root.instance.sectorAngle) {
                 if (InViewCall != null)
                     InViewCall(player, enemy);
             }
