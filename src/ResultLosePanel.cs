@@ -1187,8 +1187,8 @@ public class ResultLosePanel : MonoBehaviour {
         this.ChangeTime = 0f;
         this.allIntervalTime = 8;
         this.intervalTime = 3f;
-        // The visible countdown starts at the same total as the time limit, eight. The label below
-        // is set to the same digit directly.
+        // The visible countdown starts at the same total as the time limit, eight, and the label
+        // below shows that digit.
         this.countDownNum = this.allIntervalTime;
         this.playAni = false;
         // The decline button starts out unusable. Only CallBack turns it back on, after the fade
@@ -1196,7 +1196,7 @@ public class ResultLosePanel : MonoBehaviour {
         this.ccLoseTanKYouButton_Button.enabled = false;
         // The level number fills the first placeholder of the localized "@1002" string.
         this.ccGameLevelText_Text.text = string.Format(Common.GetString("@1002"), Root.instance.GetLevelNumber().ToString());
-        this.ccCountDownText_Text.text = "8";
+        this.ccCountDownText_Text.text = this.countDownNum.ToString();
         // Color is a struct, so the copy is changed and then written back. Setting alpha to 0
         // hides the decline label until Fade fades it in.
         Color loseTankYouButtonTextColor = this.ccLoseTanKYouButtonText_Text.color;
