@@ -10,8 +10,7 @@ public class LoadPrefab
     /// <returns></returns>
     public static GameObject LoadPrefabFromResources(string Path)
     {
-        GameObject obj = Resources.Load<GameObject>(Path);
-        return obj;
+        return Resources.Load<GameObject>(Path);
     }
     /// <summary>
     /// If nothing loads from path, the Level1001 prefab is used. That fallback must exist, or
@@ -25,8 +24,7 @@ public class LoadPrefab
             path = "Prefab/LevelScene/Level" + 1001;
             prefab = LoadPrefab.LoadPrefabFromResources(path);
         }
-        GameObject game = GameObject.Instantiate(prefab, parent.transform) as GameObject;
-        return game;
+        return GameObject.Instantiate(prefab, parent.transform);
     }
     
     public static GameObject InstantiateDump(string path, GameObject parent,Vector3 position)
@@ -39,8 +37,7 @@ public class LoadPrefab
         }
         // Same fallback as above, but placed at a world position with identity rotation under
         // parent.
-        GameObject game = GameObject.Instantiate(prefab, position, Quaternion.Euler(Vector3.zero), parent.transform) as GameObject;
-        return game;
+        return GameObject.Instantiate(prefab, position, Quaternion.Euler(Vector3.zero), parent.transform);
     }
 
 
