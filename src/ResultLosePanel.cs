@@ -1217,8 +1217,7 @@ public class ResultLosePanel : MonoBehaviour {
         GameObject resultLosePanel = LoadPrefab.InstantiateDump("Prefab/UI/ResultLosePanel",Root.instance.ccCanvas);
         // AddComponent gives the caller the component right away, but Start, which sets instance
         // and the button listeners, runs later, before the next frame update.
-        ResultLosePanel resultLoseScript = resultLosePanel.AddComponent<ResultLosePanel>();
-        return resultLoseScript;
+        return resultLosePanel.AddComponent<ResultLosePanel>();
     }
 
     private void ChangeCountDown()
