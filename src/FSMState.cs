@@ -256,7 +256,7 @@ public abstract class FSMState {
             image.color = color;
             // Before showing, the icon is reset to full alpha, zero scale and a y offset of -50,
             // so that every pop-in starts from the same pose.
-            target.localScale = new Vector3(0, 0, 0);
+            target.localScale = Vector3.zero;
             target.localPosition = new Vector3(0, -50f, 0);
         }
         var uiEnemy = Root.instance.UIEnemies[fsm.Index];

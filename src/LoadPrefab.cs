@@ -37,7 +37,7 @@ public class LoadPrefab
         }
         // Same fallback as above, but placed at a world position with identity rotation under
         // parent.
-        return GameObject.Instantiate(prefab, position, Quaternion.Euler(Vector3.zero), parent.transform);
+        return GameObject.Instantiate(prefab, position, Quaternion.identity, parent.transform);
     }
 
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
-using System.Collections.Generic;
 
 /// <summary>
 /// Plain class driven from the navigation pre-update rather than a MonoBehaviour; every scene
@@ -66,7 +65,7 @@ public class Player : PlayerProperties
         _lineRenderer = Root.instance.ccLineRender_LineRenderer;
         Root.instance.ccLineRender.SetActive(false);
         AllColliderEnemyIndex = new List<int>();
-        Root.instance.ccPlayerAni_SpriteRenderer.color = new Color(1, 1, 1, 1);
+        Root.instance.ccPlayerAni_SpriteRenderer.color = Color.white;
         m_Agent.agentTypeID = Root.agentType;
         IsDied = false;
         // Assignment replaces any earlier handler, so only the latest Player runs each frame; it

@@ -85,8 +85,7 @@ public class UIEnemy : MonoBehaviour {
     private void ChildNotRote() {
         int childCount = childs.Count;
         for(int i = 0; i < childCount; i++) {
-            Vector3 EulerAngles = new Vector3(0, 0, 0);
-            childs[i].rotation = Quaternion.Euler(EulerAngles);
+            childs[i].rotation = Quaternion.identity;
         }
     }
 
