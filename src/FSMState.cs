@@ -126,17 +126,17 @@ public abstract class FSMState {
     /// <summary>
     /// 删除键值对中的转换
     /// </summary>
-    /// <param name="_transion"></param>
-    public void DeleteTransition(Transition _transion) {
-        if (_transion == Transition.NullTransition) {
+    /// <param name="_transition"></param>
+    public void DeleteTransition(Transition _transition) {
+        if (_transition == Transition.NullTransition) {
             Debug.LogError(" NullTransition 不允许");
             return;
         }
-        if (map.ContainsKey(_transion)) {
-            map.Remove(_transion);
+        if (map.ContainsKey(_transition)) {
+            map.Remove(_transition);
             return;
         }
-        Debug.LogError(_transion.ToString() + " 到 " + stateID.ToString() + "的转变列表中不存在");
+        Debug.LogError(_transition.ToString() + " 到 " + stateID.ToString() + "的转变列表中不存在");
     }
 
     /// <summary>

@@ -106,7 +106,7 @@ public class WanderState : FSMState
         return UnityEngine.Random.Range(0, 101);
     }
 
-    private void WeightChooseDirection(Transform enemy, bool Ismoving = true)
+    private void WeightChooseDirection(Transform enemy, bool isMoving = true)
     {
         //非新手
         if (UserData.GetIsNewHelp() == 2)
@@ -117,7 +117,7 @@ public class WanderState : FSMState
         #region 修正位置相关
         // A normal re-pick only happens after moving more than 3 units from the last decision
         // point.
-        if (Ismoving)
+        if (isMoving)
         {
             float f = Vector3.Distance(Root.instance.EnemiesTras[fsm.Index].position, oldPos);
             if (f <= 3f)
