@@ -52,7 +52,7 @@ public static class Program
             : "none";
         return string.Format(CultureInfo.InvariantCulture,
             "[status] level {0} | hero {1} health {2} | enemies {3}: {4} | gold {5} | tutorial {6} | panel {7}",
-            UserData.GetCurentLevel(), root.ccPlayerTransform.position, root.player?.bloodVolume, root.Enemies.Count,
+            UserData.GetCurrentLevel(), root.ccPlayerTransform.position, root.player?.bloodVolume, root.Enemies.Count,
             enemies, Root.getGoldNum, UserData.GetIsNewHelp(), panel);
     }
 }

@@ -51,7 +51,7 @@ public class PlayerCrash : MonoBehaviour
 
             SetIsNewHelp();
 
-            int id = UserData.GetCurentLevel();
+            int id = UserData.GetCurrentLevel();
 
             int number = LevelTemplate.Tem(id).CommonGoldReward;
 

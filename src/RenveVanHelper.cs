@@ -19,7 +19,7 @@ public static class RenveVanHelper
 
     public static void RenveVanHelperLevel()
     {
-        Level = UserData.GetCurentLevel();
+        Level = UserData.GetCurrentLevel();
     }
 
     public static void TrackADS(string adsType, int action, int type, ADS_FAILED reason)

@@ -355,7 +355,7 @@ public class Root : PBase
         getGoldNum = 0;
         RenveVanHelper.levelState = LevelState.Levelin;
 
-        int level = UserData.GetCurentLevel();
+        int level = UserData.GetCurrentLevel();
         saveData = API.GetData("LevelData/LevelData" + level) ?? API.GetData("LevelData/LevelData1001");
         agentType = saveData.AgentType;
         LoadPrefab.InstantiateDump("Prefab/LevelScene/Level" + level, gameObject);
@@ -561,7 +561,7 @@ public class Root : PBase
 
     public void ChangeLevel()
     {
-        if (LevelTemplate.Tem(UserData.GetCurentLevel() + 1) != null)
+        if (LevelTemplate.Tem(UserData.GetCurrentLevel() + 1) != null)
         {
             ConstantData.Index++;
         }

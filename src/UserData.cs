@@ -61,7 +61,7 @@ public static class UserData
         return IsNewHelp.GetValue();
     }
 
-    public static int GetCurentLevel()
+    public static int GetCurrentLevel()
     {
         return 1001 + ConstantData.Index;
     }
